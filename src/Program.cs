@@ -50,16 +50,16 @@ namespace Server
         {
             static void Main(string[] args)
             {
-                // Step 1 Create a URI to serve as the base address.
+                // Create a URI to serve as the base address.
                 Uri baseAddress = new Uri("http://localhost:8002/MyService");
 
-                // Step 2 Create a ServiceHost instance
+                // Create a ServiceHost instance
                 ServiceHost selfHost = new ServiceHost(typeof(MyService), baseAddress);
 
-                // Step 3 Add a service endpoint.
+                // Add a service endpoint.
                 selfHost.AddServiceEndpoint(typeof(IMyService), new BasicHttpBinding(), "");
 
-                // Step 5 Start the service.
+                // Start the service.
                 selfHost.Open();
                 Console.WriteLine("Server1 ready");
 
